@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Rewarded;
 using UnityEngine.UI;
 using Sirenix.OdinInspector;
 
@@ -293,13 +292,13 @@ public class GDK_LevelSelection : MonoBehaviour {
 
 		if (EnableAd && GDKSettings.IsAdvertisementsEnabled() && !SaveData.Instance.RemoveAds) {
             // Interstitial shows only when the counter is even. The post-increment compares the
-            // old value, so once it passes 2 it resets to 1; e.g. 1 skips, 2 shows, 3 becomes 1.
+            // old value, so after 2 it resets to 1; 1 skips, 2 shows: every second visit.
             if (GameManager.Instance.ravenAdcounter % 2 == 0)
             {
                 BrireLio.EasyMonetizer.EasyMonetizer.Instance.HideBannerAd();
                 BrireLio.EasyMonetizer.EasyMonetizer.Instance.ShowRavenInterstitialAd();
             }
-            if (GameManager.Instance.ravenAdcounter++ > 2)
+            if (GameManager.Instance.ravenAdcounter++ >= 2)
             {
                 GameManager.Instance.ravenAdcounter = 1;
             }

@@ -1,8 +1,6 @@
 using UnityEngine;
-using Rewarded;
 using Sirenix.OdinInspector;
 using UnityEngine.UI;
-using TT;
 
 public class GDK_MainMenu : MonoBehaviour {
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using BrireLio.GameDevKit.GameController;
 
 /// <summary>
 /// Plain C# singleton created lazily on first access; it holds session state, not saved state.

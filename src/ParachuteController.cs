@@ -1,4 +1,5 @@
 using UnityEngine;
+using BrireLio.GameDevKit.GameController;
 
 public class ParachuteController : MonoBehaviour
 {

@@ -55,9 +55,11 @@ public class SaveData
 
     public SaveData SaveObjectCreator()
     {
-        // Builds a snapshot for saving; volumes are not passed, so the snapshot keeps the defaults
-        // of 1, and the Players list is shared with the live data rather than copied.
+        // Builds a snapshot for saving, volumes included; the Players list is shared with the live
+        // data rather than copied.
         SaveData tempObject = new SaveData(Instance.RemoveAds, Instance.Level, Instance.Coins, Instance.FirstLaunch, Instance.Players, Instance.PlayerName);
+        tempObject.MusicVolume = Instance.MusicVolume;
+        tempObject.SFXVolume = Instance.SFXVolume;
         return tempObject;
     }
 

@@ -1,4 +1,3 @@
-using Photon;
 using UnityEngine;
 
 public class WeaponMeta : MonoBehaviour

@@ -18,7 +18,7 @@ namespace BrireLio.EasyMonetizer
 
         [VerticalGroup("General", PaddingBottom = 3f)]
         [BoxGroup("General/GLOBAL SETTINGS")]
-        [OnValueChanged("TogglePluginState")]
+        [OnValueChanged("ToggleCompletePlugin")]
         [BoxGroup("General/GLOBAL SETTINGS/Toggle", false)]
         public bool EnablePlugin;
 
@@ -277,7 +277,8 @@ namespace BrireLio.EasyMonetizer
         [EnableIf("CanGetIDs")]
         private void GetAdNetworkIDs()
         {
-           
+            FetchAdIDs();
+            SetupAdNetworkIDs();
         }
 
         /// <summary>
@@ -309,6 +310,7 @@ namespace BrireLio.EasyMonetizer
         [GUIColor(1f, 0, 0, 1)]
         private void ResetEM()
         {
+            ResetAdNetworkIDs();
         }
 
         #endregion
@@ -411,42 +413,42 @@ namespace BrireLio.EasyMonetizer
 
         public static void ToggleUnityAnalytics(bool state)
         {
-            
+            Instance.UnityAnalytics = state;
         }
 
         public static void ToggleAdColony(bool state)
         {
-            
+            Instance.AdColony = state;
         }
 
         public static void ToggleAppLovin(bool state)
         {
-            
+            Instance.AppLovin = state;
         }
 
         public static void ToggleLeadbolt(bool state)
         {
-            
+            Instance.Leadbolt = state;
         }
 
         public static void ToggleRavenAds(bool state)
         {
-            
+            Instance.RavenAds = state;
         }
 
         public static void ToggleStartApp(bool state)
         {
-            
+            Instance.StartApp = state;
         }
 
         public static void ToggleUnityAds(bool state)
         {
-            
+            Instance.UnityAds = state;
         }
 
         public static void ToggleVungle(bool state)
         {
-           
+            Instance.Vungle = state;
         }
 
         public static void ToggleCompletePlugin(bool state)

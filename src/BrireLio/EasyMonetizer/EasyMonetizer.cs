@@ -338,12 +338,12 @@ namespace BrireLio.EasyMonetizer
 					{
 						if(DisplayRewardedVideoAd(EMSettings.GetSecondaryRewardedVideoAdSequence(Index)))
 						{
-							ShowMessage("Displaying Primary (Inverted) network ("+ EMSettings.GetSecondaryInterstitialAdSequenceName(Index) + ")");
+							ShowMessage("Displaying Primary (Inverted) network ("+ EMSettings.GetSecondaryRewardedVideoAdSequenceName(Index) + ")");
 						}
 						else
 						{
 							DisplayRewardedVideoAd(EMSettings.GetPrimaryRewardedVideoAdSequence(Index));
-							ShowMessage("Primary network ("+ EMSettings.GetSecondaryInterstitialAdSequenceName(Index) +") failed. Displaying Secondary (Inverted) ad network ("+ 
+							ShowMessage("Primary network ("+ EMSettings.GetSecondaryRewardedVideoAdSequenceName(Index) +") failed. Displaying Secondary (Inverted) ad network ("+ 
 								EMSettings.GetPrimaryRewardedVideoAdSequenceName(Index)+")");
 						}
 					}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerAnimator : MonoBehaviour
+{
+    public Animator m_Animator;
+}

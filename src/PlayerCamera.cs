@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerCamera : MonoBehaviour
+{
+    public Camera _Camera;
+}
