@@ -23,11 +23,17 @@ public abstract class GameTest : IDisposable
 
 	protected GameTest()
 	{
+		GDKSettings.SetAdvertisementsEnabled(true);
+		GDKSettings.SetCrossPromoEnabled(false);
+		Boot();
+	}
+
+	/// <summary>A clean engine and a fresh GameManager, booted on this test's save folder; again, a restart.</summary>
+	protected void Boot()
+	{
 		PlayerLoop.Reset();
 		typeof(GameManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		SaveData.Instance = null;
-		GDKSettings.SetAdvertisementsEnabled(true);
-		GDKSettings.SetCrossPromoEnabled(false);
 		GameHost.Boot(SaveDir);
 	}
 
@@ -47,6 +53,11 @@ public abstract class GameTest : IDisposable
 	protected static string Run(string command)
 	{
 		return GameHost.Execute(command);
+	}
+
+	protected static bool Shown(string name)
+	{
+		return GameObject.Find(name) != null;
 	}
 
 	protected static T Find<T>() where T : UnityEngine.Object
