@@ -92,7 +92,7 @@ public static class GameplayScenes
 		var steps = new List<GameTutorial.Tutorial>();
 		foreach (string target in new[] { "MoveStick", "FireButton", "AimButton" })
 		{
-			GameObject tip = Obj("Instruction-" + (steps.Count + 1), l1);
+			GameObject tip = Obj("Instruction-" + (steps.Count + 1), l1, false);
 			Txt("Text", tip.transform, "This is the " + target + ".");
 			Btn("NextTip-" + (steps.Count + 1), tip.transform, () => tip.SetActive(false));
 			steps.Add(new GameTutorial.Tutorial { QueueID = steps.Count + 1, Instruction = tip, TargetObject = tpsControls.transform.Find(target) });

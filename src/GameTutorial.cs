@@ -87,8 +87,8 @@ public class GameTutorial : MonoBehaviour
         for (int i = 0; i < Instructions.Count; i++)
         {
             // Each instruction's button moves to the next step; every instruction needs a Button
-            // among its children.
-            Instructions[i].Instruction.GetComponentInChildren<Button>().onClick.AddListener(() => QueueInstruction());
+            // among its children, found while the instruction is still hidden.
+            Instructions[i].Instruction.GetComponentInChildren<Button>(true).onClick.AddListener(() => QueueInstruction());
             Instructions[i].Instruction.SetActive(false);
             // The original parent of each target is recorded so it can be put back after being
             // moved onto the panel.

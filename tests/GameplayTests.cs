@@ -287,7 +287,7 @@ public class GameplayTests : GameTest
 		Run("send JumpZone OnTriggerEnter Plane");
 		Assert.True(!Shown("JumpText") && Shown("JumpButton"));
 		Run("click JumpButton");
-		Assert.True(Shown("Parachute") && !Shown("JumpButton") && !Shown("Plane"));
+		Assert.True(Shown("Parachute") && !Shown("JumpButton") && !Shown("Plane") && !Shown("Instruction-1"));
 		Transform jumper = GameObject.Find("Jumper-RANGER").transform;
 		Assert.Equal(new Vector3(0, 295, -200), jumper.position);
 		Run("axis hor 1");
