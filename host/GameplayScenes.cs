@@ -113,6 +113,7 @@ public static class GameplayScenes
 		Obj("JumpZone", planeStuff.transform).AddComponent<GameOverTrap>();
 		var forceJump = Obj("ForceJump", planeStuff.transform).AddComponent<GameOverTrap>();
 		GameObject jumper = Obj("ParachutePlayer", Obj("Parachute", planeStuff.transform).transform, false);
+		jumper.transform.position = jumpPosition.position;
 		jumper.AddComponent<Rigidbody>();
 		jumper.AddComponent<Collider>();
 		var pc = jumper.AddComponent<ParachuteController>();

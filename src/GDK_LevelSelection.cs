@@ -173,13 +173,14 @@ public class GDK_LevelSelection : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Level is 1-based; LevelInfo needs at least as many entries as selectable levels or this
-	/// indexes out of range.
+	/// Level is 1-based; with level info enabled, LevelInfo needs at least as many entries as
+	/// selectable levels or this indexes out of range.
 	/// </summary>
 	private void SelectLevel (int Level) {
 
 		GameManager.Instance.CurrentLevel = Level;
-		InfoText.text = LevelInfo[Level - 1];
+		if (EnableLevelInfo)
+			InfoText.text = LevelInfo[Level - 1];
 		SwitchLevelState(Level);
 	}
 

@@ -125,7 +125,7 @@ public class GDK_MainMenu : MonoBehaviour {
 
 		// Escape is the Android back button; it opens the exit confirmation, not quitting at once.
 		if (Application.platform == RuntimePlatform.Android) {
-			if (Input.GetKey(KeyCode.Escape)) {
+			if (Input.GetKeyDown(KeyCode.Escape)) {
 			
 				OpenExitScreen();
 			}

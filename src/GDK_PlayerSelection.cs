@@ -296,15 +296,16 @@ public class GDK_PlayerSelection : MonoBehaviour
     private bool IsPlayerUnlocked()
     {
         // None counts as unlocked. LevelBased passes when the saved level is at least
-        // LevelRequired, so level 5 meets a requirement of 5. VirtualItem and CurrencyItem depend
-        // only on the saved flag. Any other value counts as unlocked.
+        // LevelRequired, so level 5 meets a requirement of 5, or when the saved flag is set (a
+        // rewarded video unlocked it). VirtualItem and CurrencyItem depend only on the saved flag.
+        // Any other value counts as unlocked.
         switch (Players[currentPlayer].PurchaseType)
         {
             case ItemPurchaseTypes.None:
                 return true;
 
             case ItemPurchaseTypes.LevelBased:
-                if (SaveData.Instance.Level >= Players[currentPlayer].LevelRequired)
+                if (SaveData.Instance.Level >= Players[currentPlayer].LevelRequired || SaveData.Instance.Players[currentPlayer])
                 {
                     return true;
                 }

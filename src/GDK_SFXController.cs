@@ -109,7 +109,8 @@ public class GDK_SFXController : MonoBehaviour
         {
             case SoundType.MenusMusic:
                 // Menu music starts only once per run, so returning to a menu scene does not
-                // restart the track; StopMusicLoop or a crossfade to gameplay clears the flag.
+                // restart the track; StopMusicLoop or gameplay music, played or crossfaded to,
+                // clears the flag.
                 if (!Initialized)
                 {
                     Initialized = true;
@@ -119,6 +120,7 @@ public class GDK_SFXController : MonoBehaviour
                 }
                 break;
             case SoundType.GamePlayMusic:
+                Initialized = false;
                 BGAudioSource.volume = gameplayMusicVolume;
                 BGAudioSource.clip = GamePlayMusic;
                 BGAudioSource.Play();
@@ -167,9 +169,8 @@ public class GDK_SFXController : MonoBehaviour
     /// </summary>
     IEnumerator FadeSwitchAudio(float timer, FadeType fadeType, AudioClip audio, SoundType soundType)
     {
-        // Although the end value is computed, the lerp always targets the per-track volume; a fade
-        // out therefore moves from 1 toward that volume instead of toward 0.
-        float start = fadeType == FadeType.In ? 0f : 1f;
+        // A fade out moves from the playing volume to 0; a fade in from 0 to the per-track volume.
+        float start = fadeType == FadeType.In ? 0f : BGAudioSource.volume;
         float end = fadeType == FadeType.In ? 1f : 0f;
         float i = 0f;
         // With a 0.5 s duration the step is 2 per second, so about 30 frames at 60 fps bring i
@@ -183,11 +184,11 @@ public class GDK_SFXController : MonoBehaviour
             i += step * Time.unscaledDeltaTime;
             if (soundType == SoundType.MenusMusic)
             {
-                BGAudioSource.volume = Mathf.Lerp(start, menuMusicVolume, i);
+                BGAudioSource.volume = Mathf.Lerp(start, end * menuMusicVolume, i);
             }
             else if (soundType == SoundType.GamePlayMusic)
             {
-                BGAudioSource.volume = Mathf.Lerp(start, gameplayMusicVolume, i);
+                BGAudioSource.volume = Mathf.Lerp(start, end * gameplayMusicVolume, i);
             }
             yield return new WaitForSecondsRealtime(step * Time.unscaledDeltaTime);
         }

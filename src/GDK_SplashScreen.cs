@@ -81,9 +81,16 @@ public class GDK_SplashScreen : MonoBehaviour
         }
         else
         {
-            AdStatus status = JsonUtility.FromJson<AdStatus>(www.text);
-            GDKSettings.SetAdvertisementsEnabled(Convert.ToBoolean(status.showAds));
-            GDKSettings.SetCrossPromoEnabled(Convert.ToBoolean(status.showCrossPromoAds));
+            try
+            {
+                AdStatus status = JsonUtility.FromJson<AdStatus>(www.text);
+                GDKSettings.SetAdvertisementsEnabled(Convert.ToBoolean(status.showAds));
+                GDKSettings.SetCrossPromoEnabled(Convert.ToBoolean(status.showCrossPromoAds));
+            }
+            catch (ArgumentException e)
+            {
+                Debug.LogError("Unreadable ad status reply:" + www.text + " ERROR:" + e.Message);
+            }
         }
 
         // The next scene loads whether or not the fetch succeeded. WaitTime counts from the end of

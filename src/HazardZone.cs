@@ -37,18 +37,19 @@ public class HazardZone : MonoBehaviour
 
         if(isShrinking)
         {
-            // Each stage eases the scale toward a smaller target. With a 0.02 fixed step, stage 1
-            // closes 0.8% of the remaining gap per frame.
+            // Each stage eases the scale toward a smaller target at a rate per second, scaled by
+            // the unscaled frame time, so the zone closes alike at every frame rate and on the
+            // same clock as the realtime waits.
             switch (ShrinkCount)
             {
                 case 1:
-                    m_transform.localScale = Vector3.Lerp(m_transform.localScale, new Vector3(240, 240, 240), 0.4f * Time.fixedDeltaTime);
+                    m_transform.localScale = Vector3.Lerp(m_transform.localScale, new Vector3(240, 240, 240), 0.4f * Time.unscaledDeltaTime);
                     break;
                 case 2:
-                    m_transform.localScale = Vector3.Lerp(m_transform.localScale, new Vector3(180, 180, 180), 0.6f * Time.fixedDeltaTime);
+                    m_transform.localScale = Vector3.Lerp(m_transform.localScale, new Vector3(180, 180, 180), 0.6f * Time.unscaledDeltaTime);
                     break;
                 case 3:
-                    m_transform.localScale = Vector3.Lerp(m_transform.localScale, new Vector3(110, 110, 110), 0.08f * Time.fixedDeltaTime);
+                    m_transform.localScale = Vector3.Lerp(m_transform.localScale, new Vector3(110, 110, 110), 0.08f * Time.unscaledDeltaTime);
                     break;
             }
         }

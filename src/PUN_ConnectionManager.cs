@@ -171,6 +171,7 @@ public class PUN_ConnectionManager : PunBehaviour
     public override void OnDisconnectedFromPhoton()
     {
         Debug.Log("<Color=Red>OnDisconnectedFromPhoton</Color>");
+        StopAllCoroutines();
         ChangeProcessIcon(processStatus.Failed);
         ProcessLog("connection to server failed");
     }

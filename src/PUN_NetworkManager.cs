@@ -84,6 +84,7 @@ public class PUN_NetworkManager : PunBehaviour
     {
         string message = "<color=#bf2424>" + killedName + "</color> Killed by <color=#bf2424>" + attackerName + "</color>\n";
         GameLog.text += message.ToUpper();
+        CancelInvoke("ClearLog");
         Invoke("ClearLog", 5);
     }
 

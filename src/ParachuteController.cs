@@ -37,7 +37,7 @@ public class ParachuteController : MonoBehaviour
         // Fall speed is a fixed 10 units/s. Stick input is scaled by deltaTime, so at 60 fps full
         // tilt gives about 70/60 ≈ 1.2 units/s.
         rb.velocity = new Vector3(Time.deltaTime * speedMult * UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("hor"), -10, Time.deltaTime * speedMult * UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("ver"));
-        transform.RotateAround(Time.deltaTime * transform.position, transform.up, 0.8f * UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("horT"));
+        transform.RotateAround(transform.position, transform.up, 0.8f * UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("horT"));
     }
 
     public void JumpFromPlane()

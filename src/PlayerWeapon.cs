@@ -56,7 +56,10 @@ public class PlayerWeapon : PlayerBase, IPunObservable
 
         ResetWeapons();
         CurrentWeaponID = WeaponID;
-        CurrentWeapon.ActivateWeapon();
+        if (WeaponID != -1)
+        {
+            CurrentWeapon.ActivateWeapon();
+        }
     }
 
     void ResetWeapons()
@@ -93,7 +96,7 @@ public class PlayerWeapon : PlayerBase, IPunObservable
         {
             if (CurrentWeapon.CurrentAmmo > 0)
             {
-                if (Time.time > nextFireTime + CurrentWeapon.FireRate)
+                if (Time.time > nextFireTime)
                 {
                     nextFireTime = Time.time;
                     nextFireTime += CurrentWeapon.FireRate;
@@ -134,7 +137,7 @@ public class PlayerWeapon : PlayerBase, IPunObservable
                     PlayerAnimator.m_Animator.SetBool("IsReloading", CurrentWeapon.isReloading);
                 }
 
-                if (Time.time > nextFireTime + CurrentWeapon.FireRate)
+                if (Time.time > nextFireTime)
                 {
                     nextFireTime = Time.time;
                     nextFireTime += CurrentWeapon.FireRate;

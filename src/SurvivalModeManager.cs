@@ -145,8 +145,9 @@ public class SurvivalModeManager : MonoBehaviour
 		int startEnemiesPoint = -1;
 
 		// Enemies go to distinct slots 0.2 s apart, each activated after its wait. Flags clear
-		// only once the whole wave is placed.
-		for (int i = 0; i < waveCounter;)
+		// only once the whole wave is placed. The wave's size is read once, because EnemyDead
+		// lowers waveCounter while the wave is still spawning.
+		for (int i = 0, waveSize = waveCounter; i < waveSize;)
 		{
 			startEnemiesPoint = Random.Range(0, enemySpawnPoint[spawnCounter].spawnParam.Length);
 

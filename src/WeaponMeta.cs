@@ -58,22 +58,22 @@ public class WeaponMeta : MonoBehaviour
     public void AddAmmo(int ammo)
     {
         AmmoAmount += ammo;
-        CurrentAmmo = ClipSize;
+        int refill = Mathf.Clamp(ClipSize - CurrentAmmo, 0, AmmoAmount);
 
-        CurrentAmmo = Mathf.Clamp(CurrentAmmo, 0, AmmoAmount);
+        CurrentAmmo += refill;
 
-        AmmoAmount -= CurrentAmmo;
+        AmmoAmount -= refill;
         AmmoAmount = Mathf.Clamp(AmmoAmount, 0, 999);
     }
 
     public void ActivateWeapon()
     {
         gameObject.SetActive(true);
-        CurrentAmmo = ClipSize;
+        int refill = Mathf.Clamp(ClipSize - CurrentAmmo, 0, AmmoAmount);
 
-        CurrentAmmo = Mathf.Clamp(CurrentAmmo, 0, AmmoAmount);
+        CurrentAmmo += refill;
 
-        AmmoAmount -= CurrentAmmo;
+        AmmoAmount -= refill;
         AmmoAmount = Mathf.Clamp(AmmoAmount, 0, 999);
     }
 
@@ -89,11 +89,11 @@ public class WeaponMeta : MonoBehaviour
             if (weaponReloadTime >= ReloadTime)
             {
                 weaponReloadTime = 0;
-                CurrentAmmo = ClipSize;
+                int refill = Mathf.Clamp(ClipSize - CurrentAmmo, 0, AmmoAmount);
 
-                CurrentAmmo = Mathf.Clamp(CurrentAmmo, 0, AmmoAmount);
+                CurrentAmmo += refill;
 
-                AmmoAmount -= CurrentAmmo;
+                AmmoAmount -= refill;
                 AmmoAmount = Mathf.Clamp(AmmoAmount, 0, 999);
                 isReloading = false;
                 _view.RPC("StopReload", PhotonTargets.All);

@@ -295,6 +295,16 @@ public class GameplayTests : GameTest
 		Assert.InRange(jumper.position.y, 284.5f, 285.5f);
 		Assert.InRange(jumper.position.x, 1, 1.5f);
 		Assert.Equal(1, Alpha("ParachuteControls"));
+		// The turn stick turns the parachute in place.
+		Run("axis hor 0");
+		Run("axis horT 1");
+		Transform parachute = GameObject.Find("ParachutePlayer").transform;
+		Vector3 start = parachute.position;
+		Quaternion heading = parachute.rotation;
+		Run("wait 0.5");
+		Assert.InRange(parachute.position.x, start.x - 0.01f, start.x + 0.01f);
+		Assert.InRange(parachute.position.z, start.z - 0.01f, start.z + 0.01f);
+		Assert.NotEqual(heading.y, parachute.rotation.y);
 
 		Run("send ParachutePlayer OnCollisionEnter Ground");
 		Assert.Equal(jumper.position, GameObject.Find("RANGER").transform.position);
@@ -397,12 +407,12 @@ public class GameplayTests : GameTest
 		Assert.True(zone.localScale.x < 300);
 		Run("wait 10");
 		Assert.True(!banner.enabled && Label("ZoneLog") == "");
-		Assert.InRange(zone.localScale.x, 240, 241);
+		Assert.InRange(zone.localScale.x, 241, 242);
 
 		Run("wait 80");
 		Assert.InRange(zone.localScale.x, 180, 181);
 		Run("wait 80");
-		Assert.InRange(zone.localScale.x, 130, 140);
+		Assert.InRange(zone.localScale.x, 141, 142);
 		Run("wait 61");
 		Assert.False(banner.enabled);
 	}
@@ -431,15 +441,35 @@ public class GameplayTests : GameTest
 			waves[w] = enemies.Length;
 			Assert.Equal(enemies.Length, enemies.Distinct().Count());
 			Assert.All(enemies, p => Assert.Contains(p, enemySlots));
-			foreach (Collider enemy in Object.FindObjectsOfType<Collider>().Where(c => c.name == "Enemy-1(Clone)"))
-			{
-				Object.Destroy(enemy.gameObject);
-				Run("call SurvivalModeManager.EnemyDead");
-			}
+			KillEnemies();
 			Assert.Contains("7 seconds", Label("WeaponText"));
 			Run("wait 8");
 		}
 		Assert.Equal(new[] { 2, 4, 4 }, waves);
+	}
+
+	[Fact]
+	public void Survival_EnemyKilledWhileItsWaveSpawns_WaveStillEnds()
+	{
+		Begin(2, 1, false);
+		Run("wait 17.5");
+		KillEnemies();
+		// The second wave of four: its first enemy is killed while the other three are placed.
+		Run("wait 7.3");
+		KillEnemies();
+		Run("wait 1");
+		KillEnemies();
+		Assert.True(Shown("WeaponText"));
+	}
+
+	/// <summary>Kills the active survival enemies, as their deaths report it.</summary>
+	static void KillEnemies()
+	{
+		foreach (Collider enemy in Object.FindObjectsOfType<Collider>().Where(c => c.name == "Enemy-1(Clone)"))
+		{
+			Object.Destroy(enemy.gameObject);
+			Run("call SurvivalModeManager.EnemyDead");
+		}
 	}
 
 	static Vector3[] Bodies(string name)

@@ -1,8 +1,12 @@
 // The start and the menus: splash, main menu, settings, level and player selection, the loading
 // screen and the save (jobs 1-8, 10, 12-15 and 36), then the rules those screens rest on.
+using System;
 using System.IO;
+using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
@@ -58,6 +62,28 @@ public class MenuTests : GameTest
 	{
 		SceneManager.LoadScene(scene);
 		return Run("wait 0.1");
+	}
+
+	/// <summary>Answers the next request on the proxy's port with this body, as an error page would come back.</summary>
+	static TcpListener ServeReply(string body)
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, AdStatusPort);
+		listener.Start();
+		Task.Run(() =>
+		{
+			using (TcpClient client = listener.AcceptTcpClient())
+			{
+				NetworkStream stream = client.GetStream();
+				StreamReader reader = new StreamReader(stream, Encoding.Latin1);
+				int length = 0;
+				for (string line = reader.ReadLine(); !string.IsNullOrEmpty(line); line = reader.ReadLine())
+					if (line.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase))
+						length = int.Parse(line.Substring(15));
+				reader.ReadBlock(new char[length], 0, length);
+				stream.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n" + body));
+			}
+		});
+		return listener;
 	}
 
 	/// <summary>Quits and starts the game again on the same save folder, up to the main menu.</summary>
@@ -305,6 +331,14 @@ public class MenuTests : GameTest
 		Assert.False(Shown("WatchVideo"));
 		Assert.True(Interactable("PlayLevel"));
 		Assert.Equal(new[] { true, false, true }, Saved().Players);
+
+		// The level-based sniper unlocked by a video stays unlocked when shown again.
+		Run("click PreviousPlayer");
+		Run("click WatchVideo");
+		Run("wait 0.1");
+		Run("click NextPlayer");
+		Run("click PreviousPlayer");
+		Assert.True(Interactable("PlayLevel"));
 	}
 
 	// Job 15: the loading screen fills its bar, shows the native ad and crossfades to gameplay music.
@@ -346,11 +380,12 @@ public class MenuTests : GameTest
 	#region Rules
 
 	[Theory]
-	[InlineData(true, "Error: No record found for specified bundle ID:Invalid")]
-	[InlineData(false, "Error: **** Fetch Failed.")]
-	public void Splash_NoRecordOrFailedFetch_KeepsDefaultsAndLogs(bool serverUp, string error)
+	[InlineData("records", "Error: No record found for specified bundle ID:Invalid")]
+	[InlineData("none", "Error: **** Fetch Failed.")]
+	[InlineData("page", "Error: Unreadable ad status reply:<html>Down for maintenance</html>")]
+	public void Splash_NoRecordFailedFetchOrBadReply_KeepsDefaultsAndLogs(string answer, string error)
 	{
-		TcpListener server = serverUp ? StartAdStatusServer() : null;
+		TcpListener server = answer == "records" ? StartAdStatusServer() : answer == "page" ? ServeReply("<html>Down for maintenance</html>") : null;
 		try
 		{
 			Application.identifier = "com.example.unrecorded";
@@ -378,6 +413,22 @@ public class MenuTests : GameTest
 		Load("LevelSelection");
 		SaveData.Instance.RemoveAds = true;
 		Assert.DoesNotContain("RavenAds interstitial shown", Load("LevelSelection"));
+	}
+
+	[Fact]
+	public void LevelSelection_WithoutLevelInfo_StillSelects()
+	{
+		SaveBeforeStart(new SaveData { Level = 2, PlayerName = "ACE" });
+		StartGame();
+		SceneManager.Register("LevelSelection", () =>
+		{
+			MenuScenes.LevelSelection();
+			SceneKit.Set(Find<GDK_LevelSelection>(), "EnableLevelInfo", false);
+			SceneKit.Set(Find<GDK_LevelSelection>(), "LevelInfo", new string[0]);
+		});
+		Load("LevelSelection");
+		Assert.Equal("2", GameObject.Find("HighlightState").transform.parent.name);
+		Assert.False(Shown("InfoPanel"));
 	}
 
 	[Theory]

@@ -105,8 +105,13 @@ public class MonetizationTests : GameTest
 		Assert.Contains("BGAudioSource playing MenusMusic volume 1", Run("show"));
 
 		Run("call GDK_SFXController.CrossFadeMusicLoop GamePlayMusic");
+		Run("wait 0.5");
+		AudioSource music = GameObject.Find("BGAudioSource").GetComponent<AudioSource>();
+		Assert.Equal("MenusMusic", music.clip.name);
+		Assert.InRange(music.volume, 0.4f, 0.75f);
 		Run("wait 1");
-		Assert.Contains("BGAudioSource playing MenusMusic volume 0.8", Run("show"));
+		Assert.Equal("GamePlayMusic", music.clip.name);
+		Assert.InRange(music.volume, 0f, 0.2f);
 		Run("wait 3");
 		Assert.Contains("BGAudioSource playing GamePlayMusic volume 0.8", Run("show"));
 
@@ -176,6 +181,11 @@ public class MonetizationTests : GameTest
 			Run("wait 0.1");
 			Assert.Contains("AdColony interstitial shown", Run("call EasyMonetizer.ShowInterstitialAd 1"));
 
+			// Sequence 2's primary caches its placement again after each show.
+			Assert.Contains("Leadbolt interstitial shown", Run("call EasyMonetizer.ShowInterstitialAd 2"));
+			Run("wait 0.1");
+			Assert.Contains("Leadbolt interstitial shown", Run("call EasyMonetizer.ShowInterstitialAd 2"));
+
 			string unknown = Run("call EasyMonetizer.ShowInterstitialAd 7");
 			Assert.Contains("Please specify a sequence(Interstitial) at index: (7)", unknown);
 			Assert.DoesNotContain("shown", unknown);
@@ -187,6 +197,11 @@ public class MonetizationTests : GameTest
 			Assert.Contains("UnityAds rewarded shown", Run("call EasyMonetizer.ShowRewardedVideoAd 0"));
 			Assert.Contains("Vungle rewarded shown", Run("call EasyMonetizer.ShowRewardedVideoAd 0"));
 			Run("wait 0.1");
+			Assert.Equal(2, rewards);
+
+			// Vungle's finish event for a rewarded video closed early grants nothing.
+			var finished = (Action<string, AdFinishedEventArgs>)typeof(Vungle).GetField("onAdFinishedEvent", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+			finished(EMSettings.FetchVungleIDs().RewardedVideoPlacementID, new AdFinishedEventArgs { IsCompletedView = false });
 			Assert.Equal(2, rewards);
 		}
 		finally
@@ -278,12 +293,12 @@ public class MonetizationTests : GameTest
 	}
 
 	[Fact]
-	public void Sound_MenuMusicStartsOncePerRun()
+	public void Sound_MenuMusicStartsAgainAfterGameplayMusicOrStop()
 	{
 		StartGame();
 		Run("call GDK_SFXController.PlayMusicLoop GamePlayMusic");
 		Run("call GDK_SFXController.PlayMusicLoop MenusMusic");
-		Assert.Contains("BGAudioSource playing GamePlayMusic", Run("show"));
+		Assert.Contains("BGAudioSource playing MenusMusic", Run("show"));
 		Run("call GDK_SFXController.StopMusicLoop");
 		Run("call GDK_SFXController.PlayMusicLoop MenusMusic");
 		Assert.Contains("BGAudioSource playing MenusMusic", Run("show"));

@@ -170,7 +170,7 @@ public class MultiplayerTests : GameTest
 		Assert.Equal(75, Mine<PlayerManager>(false).Health);
 		Assert.True(gun.CrosshairHit.GetBool("Hit") && rifle.MuzzleFlash.isPlaying);
 		Assert.Equal("RifleFire", gun.GetComponent<AudioSource>().lastOneShot.name);
-		Run("wait 0.25");
+		Run("wait 0.15");
 		gun.FireWeapon();
 		Assert.Equal(28, rifle.CurrentAmmo);
 
@@ -219,5 +219,33 @@ public class MultiplayerTests : GameTest
 		Assert.True(gun.CurrentWeaponID == 1 && gun.CurrentWeapon.gameObject.activeSelf);
 		other.OnPhotonSerializeView(new PhotonStream(false, new List<object> { 3 }), new PhotonMessageInfo());
 		Assert.True(other.CurrentWeapon == null && other.Weapons.All(w => !w.gameObject.activeSelf));
+
+		// -1 unequips: every weapon hidden, with or without one held before.
+		other.ActivateWeapon(-1);
+		gun.ActivateWeapon(-1);
+		Assert.True(gun.Weapons.All(w => !w.gameObject.activeSelf) && !gun.PlayerAnimator.m_Animator.GetBool("hasWeapon"));
+	}
+
+	[Fact]
+	public void Weapons_ReloadPickupAndSwitch_KeepTheClipsRounds()
+	{
+		Battle();
+		PlayerWeapon gun = Mine<PlayerWeapon>();
+		gun.ActivateWeapon(1);
+		WeaponMeta rifle = gun.CurrentWeapon;
+		gun.FireWeapon();
+		rifle.isReloading = true;
+		Run("wait 2.1");
+		Assert.Equal("30 / 59", rifle.CurrentAmmo + " / " + rifle.AmmoAmount);
+
+		gun.FireWeapon();
+		rifle.AddAmmo(10);
+		Assert.Equal("30 / 68", rifle.CurrentAmmo + " / " + rifle.AmmoAmount);
+
+		Run("wait 0.15");
+		gun.FireWeapon();
+		gun.ActivateWeapon(2);
+		gun.ActivateWeapon(1);
+		Assert.Equal("30 / 67", rifle.CurrentAmmo + " / " + rifle.AmmoAmount);
 	}
 }

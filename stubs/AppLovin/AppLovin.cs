@@ -1,7 +1,7 @@
 // Stand-in for the AppLovin Unity SDK (global class AppLovin). Like the SDK, it reports to the
-// game as event strings sent to the listener object's onAppLovinEventReceived. After
-// InitializeSdk a banner loads on a later frame ("LOADEDBANNER "); preloads are ready on a later
-// frame; shown ads print "AppLovin <kind> shown" and close on the next frame ("HIDDENINTER",
+// game as event strings sent to the listener object's onAppLovinEventReceived. ShowAd without a
+// loaded banner asks for one, loaded on a later frame ("LOADEDBANNER "); preloads are ready on a
+// later frame; shown ads print "AppLovin <kind> shown" and close on the next frame ("HIDDENINTER",
 // or "REWARDAPPROVEDINFO" then "HIDDENREWARDED": rewarded views always complete).
 using UnityEngine;
 
@@ -31,11 +31,6 @@ public static class AppLovin
     public static void InitializeSdk()
     {
         initialized = true;
-        PlayerLoop.NextFrame(() =>
-        {
-            bannerLoaded = true;
-            Send("LOADEDBANNER ");
-        });
     }
 
     public static void SetUnityAdListener(string gameObjectName)
@@ -65,13 +60,21 @@ public static class AppLovin
         return rewardedReady;
     }
 
-    /// <summary>Shows the loaded banner; x and y are the SDK's position codes.</summary>
+    /// <summary>Shows the loaded banner, else loads one; x and y are the SDK's position codes.</summary>
     public static void ShowAd(float x, float y)
     {
         if (bannerLoaded)
         {
             bannerShown = true;
             Debug.Log("AppLovin banner shown");
+        }
+        else if (initialized)
+        {
+            PlayerLoop.NextFrame(() =>
+            {
+                bannerLoaded = true;
+                Send("LOADEDBANNER ");
+            });
         }
     }
 

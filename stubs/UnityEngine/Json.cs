@@ -14,11 +14,22 @@ namespace UnityEngine
 {
     public static class JsonUtility
     {
-        /// <summary>A ScriptableObject is made as CreateInstance would; a class without a parameterless constructor is left uninitialized.</summary>
+        /// <summary>A ScriptableObject is made as CreateInstance would; a class without a parameterless constructor is left uninitialized.
+        /// Text that is not a JSON object (empty, an error page) throws ArgumentException, as Unity does.</summary>
         public static T FromJson<T>(string json)
         {
-            if (string.IsNullOrWhiteSpace(json)) return default;
-            using (JsonDocument doc = JsonDocument.Parse(json)) return (T)Read(doc.RootElement, typeof(T), null);
+            try
+            {
+                using (JsonDocument doc = JsonDocument.Parse(json ?? ""))
+                {
+                    if (doc.RootElement.ValueKind != JsonValueKind.Object) throw new ArgumentException("JSON must represent an object type.");
+                    return (T)Read(doc.RootElement, typeof(T), null);
+                }
+            }
+            catch (JsonException e)
+            {
+                throw new ArgumentException("JSON parse error: " + e.Message, e);
+            }
         }
 
         /// <summary>Enums as numbers and no null, as Unity writes.</summary>

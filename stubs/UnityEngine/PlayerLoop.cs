@@ -121,16 +121,16 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float time => (float)Engine.time;
-        public static float fixedDeltaTime => 0.02f;
     }
 
     public static class Input
     {
         static HashSet<KeyCode> held = new HashSet<KeyCode>(), next = new HashSet<KeyCode>();
 
-        public static bool GetKey(KeyCode key) => held.Contains(key);
+        /// <summary>A key the host holds is pressed down in that one frame.</summary>
+        public static bool GetKeyDown(KeyCode key) => held.Contains(key);
 
-        /// <summary>GetKey(key) is true during the next frame only (stand-in only).</summary>
+        /// <summary>GetKeyDown(key) is true during the next frame only (stand-in only).</summary>
         public static void HoldKey(KeyCode key) => next.Add(key);
 
         internal static void NextFrame()

@@ -453,8 +453,10 @@ namespace BrireLio.EasyMonetizer
 
         public static void ToggleCompletePlugin(bool state)
         {
+            ToggleUnityAnalytics(state);
             ToggleAdColony(state);
             ToggleAppLovin(state);
+            ToggleLeadbolt(state);
             ToggleRavenAds(state);
             ToggleStartApp(state);
             ToggleUnityAds(state);

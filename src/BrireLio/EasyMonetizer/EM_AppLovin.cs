@@ -30,13 +30,15 @@ namespace BrireLio.EasyMonetizer
             AppLovin.SetUnityAdListener(this.gameObject.name);
             AppLovin.PreloadInterstitial();
             AppLovin.LoadRewardedInterstitial();
+            // Without a loaded banner ShowAd asks the SDK for one.
+            AppLovin.ShowAd(-10000, GetBannerPosition());
         }
 
         public bool CheckBannerAdAvailability() {
             if (!IsBannerLoaded) {
-                // While no banner is loaded this call returns false and does nothing else, because
-                // ShowBannerAd checks the same flag.
-                ShowBannerAd();
+                // While no banner is loaded this call returns false and asks the SDK for one; the
+                // banner-loaded event sets the flag and hides the banner until ShowBannerAd.
+                AppLovin.ShowAd(-10000, GetBannerPosition());
                 return false;
             }
             else {

@@ -45,8 +45,8 @@ namespace BrireLio.EasyMonetizer
                 state = true;
             }
             else {
-                // Unlike the other networks, a miss here does not start a reload. Only
-                // InitializeNetwork caches ads.
+                // A miss starts a load, so a later check may succeed.
+                RequestInterstitialAd();
                 state = false;
             }
             return state;
@@ -60,6 +60,7 @@ namespace BrireLio.EasyMonetizer
                 state = true;
             }
             else {
+                RequestRewardedVideoAd();
                 state = false;
             }
             return state;
@@ -76,6 +77,8 @@ namespace BrireLio.EasyMonetizer
         void onModuleClosedEvent(string placement, bool reward)
         {
             print("onModuleClosed:" + placement);
+            // A shown placement is used up, so it is cached again for the next show.
+            AppTrackerUnitySDK.AppTrackerAndroid.loadModuleToCache(placement);
             // Only a close with the reward flag set counts as a completed rewarded video.
             if (reward)
             {

@@ -36,13 +36,13 @@ namespace BrireLio.EasyMonetizer
             Vungle.onAdFinishedEvent += (placementID, args) => {
                 EasyMonetizer.ShowMessage("Ad finished - " + "placementID " + placementID + ", was call to action " +
                 "clicked:" + args.WasCallToActionClicked + ", is completed view:" + args.IsCompletedView);
-                // Every finish on the rewarded placement grants a reward, even one where
-                // IsCompletedView is false.
+                // A finish on the rewarded placement grants a reward only for a completed view.
                 if(placementID == AdIDs.InterstitialPlacementID) {
                     RequestInterstitialAd();
                 }
                 else if (placementID == AdIDs.RewardedVideoPlacementID) {
-                    this.gameObject.GetComponent<EasyMonetizer>().RewardedVideoCompleteCallBack("Vungle");
+                    if (args.IsCompletedView)
+                        this.gameObject.GetComponent<EasyMonetizer>().RewardedVideoCompleteCallBack("Vungle");
                     //Add your rewards to user
                     RequestRewardedVideoAd();
                 }

@@ -366,7 +366,7 @@ namespace BrireLio.GameDevKit.GameController
                         if (DebugStartPlayer)
                         {
                             currentPlayer = StartPlayer;
-                            currentPlayer = GameManager.Instance.CurrentPlayer;
+                            GameManager.Instance.CurrentPlayer = currentPlayer;
                         }
                         else
                             currentPlayer= GameManager.Instance.CurrentPlayer;
@@ -458,7 +458,7 @@ namespace BrireLio.GameDevKit.GameController
                     DeactivatePlayer(currentPlayer, DisableCurrentPlayer);
                 }
 
-                currentPlayer = GameManager.Instance.CurrentPlayer;
+                currentPlayer = PlayerIndex;
 
                 SwitchControls();
 
@@ -654,7 +654,7 @@ namespace BrireLio.GameDevKit.GameController
 
 		public void CheckLevelStatus(int ReasonIndex)
 		{
-			if (CompletedObjectives != TotalObjectives)
+			if (CompletedObjectives != TotalObjectives && !GameManager.Instance.CurrentGameState.Equals(GameState.GameLoose))
 			{
 				if (Levels[currentLevel-1].Objectives[CompletedObjectives].OnObjectiveComplete != null)
 					Levels[currentLevel-1].Objectives[CompletedObjectives].OnObjectiveComplete.Invoke();
@@ -773,6 +773,7 @@ namespace BrireLio.GameDevKit.GameController
 		int CalculateRewardAmount(int index)
 		{
             TimePerct = ((float)LevelTime / (float)((Levels[currentLevel - 1].Minutes * 60) + Levels[currentLevel - 1].Seconds)) * 100;
+            reward = 0;
             for (int i = 0; i < Levels[currentLevel-1].LevelRewards[index].RewardConditions.Length; i++)
 			{
 				if ((int)TimePerct >= Levels[currentLevel-1].LevelRewards[index].RewardConditions[i].MinMaxTime.x &&
