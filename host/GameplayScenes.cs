@@ -17,27 +17,27 @@ public static class GameplayScenes
 		gcObject.tag = "GameController";
 		var gc = gcObject.AddComponent<GDK_GameController>();
 
-		// HUD: Test, the controls, counters and the pieces GDK_GameController shows or hides.
+		// HUD: HUDHelpers, the controls, counters and the pieces GDK_GameController shows or hides.
 		Transform hud = Obj("HUD").transform;
-		var test = hud.gameObject.AddComponent<Test>();
+		var helpers = hud.gameObject.AddComponent<HUDHelpers>();
 		GameObject tpsHud = Obj("TPSHUD", hud, false);
 		Btn("PauseButton", hud, gc.PauseGame);
-		Btn("WeaponButton", tpsHud.transform, test.ToggleNextWeapon);
-		GameObject arrowLeft = Btn("ArrowLeft", tpsHud.transform, test.ToggleInventoryArrow).gameObject;
+		Btn("WeaponButton", tpsHud.transform, helpers.ToggleNextWeapon);
+		GameObject arrowLeft = Btn("ArrowLeft", tpsHud.transform, helpers.ToggleInventoryArrow).gameObject;
 		arrowLeft.SetActive(false);
-		Set(test, "nextWeaponButton", Btn("NextWeaponButton", tpsHud.transform).gameObject);
-		Set(test, "arrowRight", Btn("ArrowRight", tpsHud.transform, test.ToggleInventoryArrow).gameObject);
-		Set(test, "arrowLeft", arrowLeft);
-		Set(test, "inventoryAnimator", Obj("Inventory", tpsHud.transform).AddComponent<Animator>());
+		Set(helpers, "nextWeaponButton", Btn("NextWeaponButton", tpsHud.transform).gameObject);
+		Set(helpers, "arrowRight", Btn("ArrowRight", tpsHud.transform, helpers.ToggleInventoryArrow).gameObject);
+		Set(helpers, "arrowLeft", arrowLeft);
+		Set(helpers, "inventoryAnimator", Obj("Inventory", tpsHud.transform).AddComponent<Animator>());
 		GameObject tip1 = Txt("Tip-1", hud, "Tap the arrow to open your inventory.").gameObject;
 		tip1.SetActive(false);
 		Btn("TipOkButton", tip1.transform, () => tip1.SetActive(false));
-		Set(test, "tutorials", new[] { tip1 });
+		Set(helpers, "tutorials", new[] { tip1 });
 
 		CanvasGroup tpsControls = Group("TPSControls", hud);
 		Img("MoveStick", tpsControls.transform);
 		Btn("FireButton", tpsControls.transform);
-		Btn("AimButton", tpsControls.transform, test.AimingToggle);
+		Btn("AimButton", tpsControls.transform, helpers.AimingToggle);
 		CanvasGroup parachuteControls = Group("ParachuteControls", hud);
 		parachuteControls.alpha = 0;
 		Img("SteerStick", parachuteControls.transform);
@@ -57,7 +57,7 @@ public static class GameplayScenes
 		GameObject weaponText = Obj("WeaponText", hud, false);
 		Txt("Text", weaponText.transform, "Weapons have dropped nearby. Grab one!");
 
-		// The players: child 0 carries the shooter (Test and the minimap read it).
+		// The players: child 0 carries the shooter (HUDHelpers and the minimap read it).
 		var players = new PlayerAttributes[PlayerNames.Length];
 		for (int i = 0; i < players.Length; i++)
 		{

@@ -29,7 +29,7 @@ public class ParachuteController : MonoBehaviour
     private void Start()
     {
         rb = GetComponent<Rigidbody>();
-		FindObjectOfType< Test>().ToggleCanvasGroup(parachuteControls, true);
+		FindObjectOfType<HUDHelpers>().ToggleCanvasGroup(parachuteControls, true);
     }
 
     void Update()
@@ -63,9 +63,9 @@ public class ParachuteController : MonoBehaviour
 
 		HUD.gameObject.SetActive(true);
 
-		var testInstance = FindObjectOfType<Test>();
-		testInstance.ToggleCanvasGroup(parachuteControls, false);
-		testInstance.ToggleCanvasGroup(TPSControls, true);
+		var hudHelpers = FindObjectOfType<HUDHelpers>();
+		hudHelpers.ToggleCanvasGroup(parachuteControls, false);
+		hudHelpers.ToggleCanvasGroup(TPSControls, true);
 
 		// Disabling the parent stops this script, so further collisions cannot trigger landing
 		// again.

@@ -351,10 +351,10 @@ public class GameplayTests : GameTest
 		Run("wait 0.15");
 		Assert.True(Shown("ArrowRight") && !Shown("ArrowLeft") && !inventory.GetBool("Open"));
 
-		Run("call Test.Tutorial");
+		Run("call HUDHelpers.Tutorial");
 		Assert.True(Shown("Tip-1"));
 		Run("click TipOkButton");
-		Run("call Test.Tutorial");
+		Run("call HUDHelpers.Tutorial");
 		Assert.False(Shown("Tip-1"));
 	}
 
@@ -362,7 +362,7 @@ public class GameplayTests : GameTest
 	public void HudTip_OnlyOnLevelOne()
 	{
 		Begin(2);
-		Run("call Test.Tutorial");
+		Run("call HUDHelpers.Tutorial");
 		Assert.False(Shown("Tip-1"));
 	}
 

@@ -246,7 +246,7 @@ namespace BrireLio.GameDevKit.GameController
             {
                 waitSecondsDialog.SetActive(true);
                 planeStuff.SetActive(true);
-                GameObject.FindObjectOfType<Test>().ToggleCanvasGroup(tPSControls, false);
+                GameObject.FindObjectOfType<HUDHelpers>().ToggleCanvasGroup(tPSControls, false);
                 ToggleMinimap(false);
             }
             else

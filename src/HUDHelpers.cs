@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using BrireLio.GameDevKit.GameController;
 
-public class Test : MonoBehaviour
+public class HUDHelpers : MonoBehaviour
 {
 	private bool active = false;
 
