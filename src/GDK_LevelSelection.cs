@@ -139,7 +139,7 @@ public class GDK_LevelSelection : MonoBehaviour {
 		}
 
 		// rearrange the level buttons in the list
-		LevelButtons = LevelButtons.OrderBy(x => int.Parse(x.gameObject.name.ToString())).ToList();
+		LevelButtons = LevelButtons.OrderBy(x => int.Parse(x.gameObject.name)).ToList();
 
 		for (int i = 0; i < LevelButtons.Count; i++) {
 

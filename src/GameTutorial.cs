@@ -38,11 +38,7 @@ public class GameTutorial : MonoBehaviour
         {
             for (int i = 0; i < Instructions.Count; i++)
             {
-                var MyClass = Instructions[i];
-                //the part which changes my variable
-                MyClass.QueueID = i + 1;
-                //set my variable back
-                Instructions[i] = MyClass;
+                Instructions[i].QueueID = i + 1;
             }
         }
     }

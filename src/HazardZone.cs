@@ -78,7 +78,6 @@ public class HazardZone : MonoBehaviour
         isShrinking = false;
         ZoneLog.text = string.Empty;
         ZoneBG.enabled = false;
-        isShrinking = false;
 
         // There are three stages only. After the third, the zone keeps its size and no countdown
         // restarts.

@@ -755,62 +755,32 @@ namespace BrireLio.EasyMonetizer
         /// </summary>
         private void SetupAdNetworkIDs()
         {
-            AdColonyIDs tempAdColonyGooglePlay = new AdColonyIDs(Instance.GooglePlayStoreIds.adColonyAppId, Instance.GooglePlayStoreIds.adColonyInterstitalZoneIDZoneId);
-            AdColonyGooglePlay = tempAdColonyGooglePlay;
+            AdColonyGooglePlay = new AdColonyIDs(Instance.GooglePlayStoreIds.adColonyAppId, Instance.GooglePlayStoreIds.adColonyInterstitalZoneIDZoneId);
+            AdColonyAmazonStore = new AdColonyIDs(Instance.AmazonStoreIds.adColonyAppId, Instance.AmazonStoreIds.adColonyInterstitalZoneIDZoneId);
+            AdColonyAppleStore = new AdColonyIDs(Instance.AppleStoreIds.adColonyAppId, Instance.AppleStoreIds.adColonyInterstitalZoneIDZoneId);
 
-            AdColonyIDs tempAdColonyAmazonStore = new AdColonyIDs(Instance.AmazonStoreIds.adColonyAppId, Instance.AmazonStoreIds.adColonyInterstitalZoneIDZoneId);
-            AdColonyAmazonStore = tempAdColonyAmazonStore;
+            AppLovinGooglePlay = new AppLovinIDs(Instance.GooglePlayStoreIds.applovinSDKKey);
+            AppLovinAmazonStore = new AppLovinIDs(Instance.AmazonStoreIds.applovinSDKKey);
+            AppLovinAppleStore = new AppLovinIDs(Instance.AppleStoreIds.applovinSDKKey);
 
-            AdColonyIDs tempAdColonyAppleStore = new AdColonyIDs(Instance.AppleStoreIds.adColonyAppId, Instance.AppleStoreIds.adColonyInterstitalZoneIDZoneId);
-            AdColonyAppleStore = tempAdColonyAppleStore;
+            LeadboltGooglePlay = new LeadboltIDs(Instance.GooglePlayStoreIds.leadboltAPIKey);
+            LeadboltAmazonStore = new LeadboltIDs(Instance.AmazonStoreIds.leadboltAPIKey);
+            LeadboltAppleStore = new LeadboltIDs(Instance.AppleStoreIds.leadboltAPIKey);
 
-            AppLovinIDs tempAppLovinGooglePlay = new AppLovinIDs(Instance.GooglePlayStoreIds.applovinSDKKey);
-            AppLovinGooglePlay = tempAppLovinGooglePlay;
+            StartAppGooglePlay = new StartAppIDs(Instance.GooglePlayStoreIds.startappAccountId, Instance.GooglePlayStoreIds.startappApplicationId);
+            StartAppAmazonStore = new StartAppIDs(Instance.AmazonStoreIds.startappAccountId, Instance.AmazonStoreIds.startappApplicationId);
+            StartAppAppleStore = new StartAppIDs(Instance.AppleStoreIds.startappAccountId, Instance.AppleStoreIds.startappApplicationId);
 
-            AppLovinIDs tempAppLovinAmazonStore = new AppLovinIDs(Instance.AmazonStoreIds.applovinSDKKey);
-            AppLovinAmazonStore = tempAppLovinAmazonStore;
+            UnityAdsGooglePlay = new UnityAdsIDs(Instance.GooglePlayStoreIds.unityAdsAppId);
+            UnityAdsAmazonStore = new UnityAdsIDs(Instance.AmazonStoreIds.unityAdsAppId);
+            UnityAdsAppleStore = new UnityAdsIDs(Instance.AppleStoreIds.unityAdsAppId);
 
-            AppLovinIDs tempAppLovinAppleStore = new AppLovinIDs(Instance.AppleStoreIds.applovinSDKKey);
-            AppLovinAppleStore = tempAppLovinAppleStore;
-
-            LeadboltIDs tempLeadboltGooglePlay = new LeadboltIDs(Instance.GooglePlayStoreIds.leadboltAPIKey);
-            LeadboltGooglePlay = tempLeadboltGooglePlay;
-
-            LeadboltIDs tempLeadboltAmazonStore = new LeadboltIDs(Instance.AmazonStoreIds.leadboltAPIKey);
-            LeadboltAmazonStore = tempLeadboltAmazonStore;
-
-            LeadboltIDs tempLeadboltAppleStore = new LeadboltIDs(Instance.AppleStoreIds.leadboltAPIKey);
-            LeadboltAppleStore = tempLeadboltAppleStore;
-
-            StartAppIDs tempStartAppGooglePlay = new StartAppIDs(Instance.GooglePlayStoreIds.startappAccountId, Instance.GooglePlayStoreIds.startappApplicationId);
-            StartAppGooglePlay = tempStartAppGooglePlay;
-
-            StartAppIDs tempStartAppAmazonStore = new StartAppIDs(Instance.AmazonStoreIds.startappAccountId, Instance.AmazonStoreIds.startappApplicationId);
-            StartAppAmazonStore = tempStartAppAmazonStore;
-
-            StartAppIDs tempStartAppAppleStore = new StartAppIDs(Instance.AppleStoreIds.startappAccountId, Instance.AppleStoreIds.startappApplicationId);
-            StartAppAppleStore = tempStartAppAppleStore;
-
-            UnityAdsIDs tempUnityAdsGooglePlay = new UnityAdsIDs(Instance.GooglePlayStoreIds.unityAdsAppId);
-            UnityAdsGooglePlay = tempUnityAdsGooglePlay;
-
-            UnityAdsIDs tempUnityAdsAmazonStore = new UnityAdsIDs(Instance.AmazonStoreIds.unityAdsAppId);
-            UnityAdsAmazonStore = tempUnityAdsAmazonStore;
-
-            UnityAdsIDs tempUnityAdsAppleStore = new UnityAdsIDs(Instance.AppleStoreIds.unityAdsAppId);
-            UnityAdsAppleStore = tempUnityAdsAppleStore;
-
-            VungleIDs tempVungleGooglePlay = new VungleIDs(Instance.GooglePlayStoreIds.vungleAppId,
+            VungleGooglePlay = new VungleIDs(Instance.GooglePlayStoreIds.vungleAppId,
                 Instance.GooglePlayStoreIds.vungleInterstitialPlacementID, Instance.GooglePlayStoreIds.vungleRewardedVideoPlacementID);
-            VungleGooglePlay = tempVungleGooglePlay;
-
-            VungleIDs tempVungleAmazonStore = new VungleIDs(Instance.AmazonStoreIds.vungleAppId,
+            VungleAmazonStore = new VungleIDs(Instance.AmazonStoreIds.vungleAppId,
                 Instance.AmazonStoreIds.vungleInterstitialPlacementID, Instance.AmazonStoreIds.vungleRewardedVideoPlacementID);
-            VungleAmazonStore = tempVungleAmazonStore;
-
-            VungleIDs tempVungleAppleStore = new VungleIDs(Instance.AppleStoreIds.vungleAppId,
+            VungleAppleStore = new VungleIDs(Instance.AppleStoreIds.vungleAppId,
                 Instance.AppleStoreIds.vungleInterstitialPlacementID, Instance.AppleStoreIds.vungleRewardedVideoPlacementID);
-            VungleAppleStore = tempVungleAppleStore;
         }
 
         /// <summary>

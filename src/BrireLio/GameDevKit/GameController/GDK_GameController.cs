@@ -772,7 +772,7 @@ namespace BrireLio.GameDevKit.GameController
 		
 		int CalculateRewardAmount(int index)
 		{
-            TimePerct = ((float)LevelTime / (float)((Levels[currentLevel - 1].Minutes * 60) + Levels[currentLevel - 1].Seconds)) * 100;
+            TimePerct = ((float)LevelTime / ((Levels[currentLevel - 1].Minutes * 60) + Levels[currentLevel - 1].Seconds)) * 100;
             reward = 0;
             for (int i = 0; i < Levels[currentLevel-1].LevelRewards[index].RewardConditions.Length; i++)
 			{
