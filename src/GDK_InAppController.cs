@@ -58,7 +58,7 @@ public class GDK_InAppController : MonoBehaviour
     [Button("Get Identifiers from NPSettings", ButtonSizes.Medium), GUIColor(0.133f, 0.655f, 0.941f, 1)]
     private void GetIdentifiers()
     {
-        BillingProduct[] Displaytext = NPSettings.Billing.Products;
+        BillingProduct[] products = NPSettings.Billing.Products;
 
         if (NonConsumeableItems.Count > 0)
         {
@@ -72,15 +72,15 @@ public class GDK_InAppController : MonoBehaviour
             ConsumeableItems.TrimExcess();
         }
 
-        for (int i = 0; i < Displaytext.Length; i++)
+        for (int i = 0; i < products.Length; i++)
         {
-            if (Displaytext[i].IsConsumable)
+            if (products[i].IsConsumable)
             {
-                ConsumeableItems.Add(new ConsumeableItem(Displaytext[i].ProductIdentifier));
+                ConsumeableItems.Add(new ConsumeableItem(products[i].ProductIdentifier));
             }
             else
             {
-                NonConsumeableItems.Add(new NonConsumeableItem(Displaytext[i].ProductIdentifier));
+                NonConsumeableItems.Add(new NonConsumeableItem(products[i].ProductIdentifier));
             }
         }
     }

@@ -64,7 +64,7 @@ public class GDK_SFXController : MonoBehaviour
     [SerializeField] float menuMusicVolume;
     [SerializeField] float gameplayMusicVolume;
 
-    bool Initialized;
+    bool MenuMusicStarted;
     /// <summary>
     /// Reserved for volume caching; nothing in this class reads or writes these values.
     /// </summary>
@@ -111,16 +111,16 @@ public class GDK_SFXController : MonoBehaviour
                 // Menu music starts only once per run, so returning to a menu scene does not
                 // restart the track; StopMusicLoop or gameplay music, played or crossfaded to,
                 // clears the flag.
-                if (!Initialized)
+                if (!MenuMusicStarted)
                 {
-                    Initialized = true;
+                    MenuMusicStarted = true;
                     BGAudioSource.clip = MenusMusic;
                     BGAudioSource.volume = menuMusicVolume;
                     BGAudioSource.Play();
                 }
                 break;
             case SoundType.GamePlayMusic:
-                Initialized = false;
+                MenuMusicStarted = false;
                 BGAudioSource.volume = gameplayMusicVolume;
                 BGAudioSource.clip = GamePlayMusic;
                 BGAudioSource.Play();
@@ -141,7 +141,7 @@ public class GDK_SFXController : MonoBehaviour
     public void StopMusicLoop()
     {
         // Clearing the flag lets the next menu request start the music again.
-        Initialized = false;
+        MenuMusicStarted = false;
         BGAudioSource.Stop();
     }
 
@@ -156,7 +156,7 @@ public class GDK_SFXController : MonoBehaviour
             case SoundType.GamePlayMusic:
                 // Leaving the menu resets the flag, so a later PlayMusicLoop for the menu will
                 // start that track again.
-                Initialized = false;
+                MenuMusicStarted = false;
                 _clip = GamePlayMusic;
                 break;
         }

@@ -113,10 +113,10 @@ public class PlayerWeapon : PlayerBase, IPunObservable
                     {
                         if (hit.transform.CompareTag("Enemy"))
                         {
-                            var _hpr = hit.transform.gameObject.GetComponent<PhotonView>();
-                            if (_hpr != null)
+                            var hitView = hit.transform.gameObject.GetComponent<PhotonView>();
+                            if (hitView != null)
                             {
-                                _hpr.RPC("ReceiveDamage", PhotonTargets.All, CurrentWeapon.WeaponDamage, PhotonView.ownerId.ToString());
+                                hitView.RPC("ReceiveDamage", PhotonTargets.All, CurrentWeapon.WeaponDamage, PhotonView.ownerId.ToString());
                                 CrosshairHit.SetTrigger("Hit");
                             }
                         }

@@ -153,12 +153,12 @@ public class SurvivalModeManager : MonoBehaviour
 
 			if (!enemySpawnPoint[spawnCounter].spawnParam[startEnemiesPoint].isUsed)
 			{
-				var temp = Instantiate(enemy[Random.Range(0, enemy.Length)], enemySpawnPoint[spawnCounter].spawnParam[startEnemiesPoint].spawnPoint.position, Quaternion.identity);
+				var spawnedEnemy = Instantiate(enemy[Random.Range(0, enemy.Length)], enemySpawnPoint[spawnCounter].spawnParam[startEnemiesPoint].spawnPoint.position, Quaternion.identity);
 				enemySpawnPoint[spawnCounter].spawnParam[startEnemiesPoint].isUsed = true;
 				i++;
 
 				yield return new WaitForSeconds(0.2f);
-				temp.SetActive(true);
+				spawnedEnemy.SetActive(true);
 			}
 		}
 

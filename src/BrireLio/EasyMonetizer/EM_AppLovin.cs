@@ -102,17 +102,17 @@ namespace BrireLio.EasyMonetizer
 
         float GetBannerPosition() {
             // Any setting other than TOP or BOTTOM falls through to 0.
-            float state = 0;
+            float position = 0;
             switch (EMSettings.FetchBannerPosition())
             {
                 case BannerPositions.TOP:
-                    state = -40000;
+                    position = -40000;
                     break;
                 case BannerPositions.BOTTOM:
-                    state = -50000;
+                    position = -50000;
                     break;
             }
-            return state;
+            return position;
         }
 
 

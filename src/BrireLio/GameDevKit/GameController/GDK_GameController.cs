@@ -471,9 +471,9 @@ namespace BrireLio.GameDevKit.GameController
             MainPlayer = Players[PlayerIndex].PlayerObject;
         }
 
-        void DeactivatePlayer(int PlayerIndex, bool isActive)
+        void DeactivatePlayer(int PlayerIndex, bool Disable)
         {
-            if (isActive)
+            if (Disable)
             {
                 MainPlayer.SetActive(false);
             }
