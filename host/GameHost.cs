@@ -1,6 +1,6 @@
 // The host: does Unity's part for the game's scripts. It sets the application's identity, loads the
 // settings assets, registers prefabs and scene builders, and runs the typed commands that stand for
-// a player's taps (see DESIGN.md, Host).
+// a player's taps.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -76,9 +76,9 @@ public class GameplayTests : GameTest
 		return SaveData.Instance.Level;
 	}
 
-	// Job 16: the level and player from the session start, placed with controls, level, objectives, timer, briefing, minimap.
+	// The level and player from the session start, placed with controls, level, objectives, timer, briefing, minimap.
 	[Fact]
-	public void Job16_LevelStart_PlacesTheChosenPlayerInTheChosenLevel()
+	public void LevelStart_PlacesTheChosenPlayerInTheChosenLevel()
 	{
 		Load(2, 2);
 		GameObject otherLevel = GameObject.Find("Level-1");
@@ -119,9 +119,9 @@ public class GameplayTests : GameTest
 		Assert.True(Shown("Level-1") && !Shown("Level-2"));
 	}
 
-	// Job 17: each objective runs its event and shows the next; the last completes the level.
+	// Each objective runs its event and shows the next; the last completes the level.
 	[Fact]
-	public void Job17_Objectives_CompleteTheLevelWithRewardsSaveSoundAndAds()
+	public void Objectives_CompleteTheLevelWithRewardsSaveSoundAndAds()
 	{
 		Begin(2);
 		SaveData.Instance.Level = 2;
@@ -164,9 +164,9 @@ public class GameplayTests : GameTest
 		Assert.Equal("50", Label("CoinReward"));
 	}
 
-	// Job 18: a trap ends the level: reason, failed panel, sound.
+	// A trap ends the level: reason, failed panel, sound.
 	[Fact]
-	public void Job18_Failure_TrapShowsReasonAndFailedPanel()
+	public void Failure_TrapShowsReasonAndFailedPanel()
 	{
 		Land();
 		Run("send Trap OnTriggerEnter RANGER");
@@ -187,9 +187,9 @@ public class GameplayTests : GameTest
 		Assert.Equal("Mission failed: you walked into a trap.", Label("ReasonText"));
 	}
 
-	// Job 19: the timer counts down, turns red with the countdown sound from 15 s, and loses at 0.
+	// The timer counts down, turns red with the countdown sound from 15 s, and loses at 0.
 	[Fact]
-	public void Job19_Timer_CountsDownThenLoses()
+	public void Timer_CountsDownThenLoses()
 	{
 		Begin(2);
 		Text timer = GameObject.Find("TimerText").GetComponent<Text>();
@@ -209,9 +209,9 @@ public class GameplayTests : GameTest
 		Assert.True(Shown("LevelFailed"));
 	}
 
-	// Job 20: pause, settings, resume and the briefing set state, time scale and music.
+	// Pause, settings, resume and the briefing set state, time scale and music.
 	[Fact]
-	public void Job20_PauseSettingsResumeAndBriefing()
+	public void PauseSettingsResumeAndBriefing()
 	{
 		Play(2);
 		AudioSource music = GameObject.Find("BGAudioSource").GetComponent<AudioSource>();
@@ -234,9 +234,9 @@ public class GameplayTests : GameTest
 		Assert.Equal(GameState.GameResumed, GameManager.Instance.CurrentGameState);
 	}
 
-	// Job 21: after a won level, Next goes on to the next level (once, however often it is tapped).
+	// After a won level, Next goes on to the next level (once, however often it is tapped).
 	[Fact]
-	public void Job21_AfterALevel_NextLoadsTheNextLevel()
+	public void AfterALevel_NextLoadsTheNextLevel()
 	{
 		Begin(2);
 		ClearCamp();
@@ -264,9 +264,9 @@ public class GameplayTests : GameTest
 		Assert.Equal(scene == "GamePlay", Shown("Level-2"));
 	}
 
-	// Job 22: the counters show enemies alive and kills; no enemies left completes the objective.
+	// The counters show enemies alive and kills; no enemies left completes the objective.
 	[Fact]
-	public void Job22_Counters_ShowAliveAndKills()
+	public void Counters_ShowAliveAndKills()
 	{
 		Begin(2);
 		Run("call GDK_GameController.UpdatePlayerKills 2");
@@ -279,9 +279,9 @@ public class GameplayTests : GameTest
 		Assert.Equal("3", Label("Alive"));
 	}
 
-	// Job 23: the plane trigger offers the jump, the jump button jumps, the stick steers, landing starts the ground game.
+	// The plane trigger offers the jump, the jump button jumps, the stick steers, landing starts the ground game.
 	[Fact]
-	public void Job23_PlaneAndParachute_JumpSteerAndLand()
+	public void PlaneAndParachute_JumpSteerAndLand()
 	{
 		Begin(1);
 		Run("send JumpZone OnTriggerEnter Plane");
@@ -330,9 +330,9 @@ public class GameplayTests : GameTest
 		Assert.True(!Shown("Parachute") && Shown("RANGER"));
 	}
 
-	// Job 24: the HUD's toggles and the first tip on level 1.
+	// The HUD's toggles and the first tip on level 1.
 	[Fact]
-	public void Job24_HudHelpers_ToggleWeaponAimInventoryAndTip()
+	public void HudHelpers_ToggleWeaponAimInventoryAndTip()
 	{
 		Land();
 		Run("click WeaponButton");
@@ -366,9 +366,9 @@ public class GameplayTests : GameTest
 		Assert.False(Shown("Tip-1"));
 	}
 
-	// Job 25: the tutorial's steps one at a time, slowed, with the target lifted; the step after the last completes the objective.
+	// The tutorial's steps one at a time, slowed, with the target lifted; the step after the last completes the objective.
 	[Fact]
-	public void Job25_Tutorial_StepsThenCompletesTheObjective()
+	public void Tutorial_StepsThenCompletesTheObjective()
 	{
 		Land();
 		Transform stick = GameObject.Find("MoveStick").transform;
@@ -391,9 +391,9 @@ public class GameplayTests : GameTest
 		Assert.Equal("2", Label("Alive"));
 	}
 
-	// Job 26: the hazard zone's three stages of countdown and shrinking, then it stays.
+	// The hazard zone's three stages of countdown and shrinking, then it stays.
 	[Fact]
-	public void Job26_HazardZone_ThreeStagesThenStays()
+	public void HazardZone_ThreeStagesThenStays()
 	{
 		Begin(1);
 		Transform zone = GameObject.Find("HazardZone").transform;
@@ -417,9 +417,9 @@ public class GameplayTests : GameTest
 		Assert.False(banner.enabled);
 	}
 
-	// Job 27: survival places the player in an area, drops weapons, then sends growing waves capped by the slots.
+	// Survival places the player in an area, drops weapons, then sends growing waves capped by the slots.
 	[Fact]
-	public void Job27_Survival_WeaponsThenGrowingWaves()
+	public void Survival_WeaponsThenGrowingWaves()
 	{
 		Begin(2, 1, false);
 		Assert.True(Shown("SurvivalLevel") && !Shown("Collectibles"));

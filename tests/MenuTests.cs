@@ -97,9 +97,9 @@ public class MenuTests : GameTest
 
 	#region Jobs
 
-	// Job 1: splash with the ad-status record: sound, server flags, then the main menu.
+	// Splash with the ad-status record: sound, server flags, then the main menu.
 	[Fact]
-	public void Job1_Splash_TakesServerFlagsAndFadesToMainMenu()
+	public void Splash_TakesServerFlagsAndFadesToMainMenu()
 	{
 		TcpListener server = StartAdStatusServer();
 		try
@@ -118,9 +118,9 @@ public class MenuTests : GameTest
 		}
 	}
 
-	// Job 2: player name dialog, invalid name, saved uppercased, ChangeName.
+	// Player name dialog, invalid name, saved uppercased, ChangeName.
 	[Fact]
-	public void Job2_PlayerName_AskedValidatedAndSaved()
+	public void PlayerName_AskedValidatedAndSaved()
 	{
 		StartGame();
 		Assert.True(Shown("NameDialog"));
@@ -140,9 +140,9 @@ public class MenuTests : GameTest
 		Assert.True(Shown("NameDialog"));
 	}
 
-	// Job 3: PlayGame goes through the loading screen to level selection in career mode.
+	// PlayGame goes through the loading screen to level selection in career mode.
 	[Fact]
-	public void Job3_CareerStart_ReachesLevelSelection()
+	public void CareerStart_ReachesLevelSelection()
 	{
 		StartGame();
 		// Back from an earlier multiplayer session.
@@ -157,9 +157,9 @@ public class MenuTests : GameTest
 		Assert.False(GameManager.Instance.MultiplayerMode);
 	}
 
-	// Job 4: SurvivalMode goes to player selection with level 2, career and multiplayer off.
+	// SurvivalMode goes to player selection with level 2, career and multiplayer off.
 	[Fact]
-	public void Job4_SurvivalStart_ReachesPlayerSelection()
+	public void SurvivalStart_ReachesPlayerSelection()
 	{
 		StartGame();
 		GameManager.Instance.MultiplayerMode = true;
@@ -171,9 +171,9 @@ public class MenuTests : GameTest
 		Assert.False(GameManager.Instance.MultiplayerMode);
 	}
 
-	// Job 5: MultiplayerMode goes to player selection with multiplayer on.
+	// MultiplayerMode goes to player selection with multiplayer on.
 	[Fact]
-	public void Job5_MultiplayerStart_ReachesPlayerSelection()
+	public void MultiplayerStart_ReachesPlayerSelection()
 	{
 		StartGame();
 		Run("click Multiplayer");
@@ -183,9 +183,9 @@ public class MenuTests : GameTest
 		Assert.False(GameManager.Instance.CareerMode);
 	}
 
-	// Job 6: volume sliders: live mixer, saved across a restart, discard puts back the saved ones.
+	// Volume sliders: live mixer, saved across a restart, discard puts back the saved ones.
 	[Fact]
-	public void Job6_Settings_VolumesSavedAndDiscarded()
+	public void Settings_VolumesSavedAndDiscarded()
 	{
 		StartGame();
 		Run("click Settings");
@@ -208,9 +208,9 @@ public class MenuTests : GameTest
 		Assert.Equal(1f, GameObject.Find("SFXSlider").GetComponent<Slider>().value);
 	}
 
-	// Job 7: the exit screen opens and closes, the back key opens it, ExitGame quits.
+	// The exit screen opens and closes, the back key opens it, ExitGame quits.
 	[Fact]
-	public void Job7_Exit_ScreenBackKeyAndQuit()
+	public void Exit_ScreenBackKeyAndQuit()
 	{
 		StartGame();
 		Run("click Exit");
@@ -224,9 +224,9 @@ public class MenuTests : GameTest
 		Assert.True(Application.quitRequested);
 	}
 
-	// Job 8: the social-page and more-games links open the settings' URLs; Rate asks for a review.
+	// The social-page and more-games links open the settings' URLs; Rate asks for a review.
 	[Fact]
-	public void Job8_Links_OpenUrlsAndAskForReview()
+	public void Links_OpenUrlsAndAskForReview()
 	{
 		StartGame();
 		Assert.Contains("OpenURL https://www.example.com/facebook-page", Run("click FBPage"));
@@ -234,9 +234,9 @@ public class MenuTests : GameTest
 		Assert.Contains("RateMyApp:", Run("click Rate"));
 	}
 
-	// Job 10: Reset deletes the progress and brings the defaults back.
+	// Reset deletes the progress and brings the defaults back.
 	[Fact]
-	public void Job10_ResetGame_DeletesProgress()
+	public void ResetGame_DeletesProgress()
 	{
 		SaveBeforeStart(new SaveData { Level = 3, Coins = 500, PlayerName = "ACE", RemoveAds = true });
 		StartGame();
@@ -252,9 +252,9 @@ public class MenuTests : GameTest
 		Assert.True(Shown("NameDialog"));
 	}
 
-	// Job 12: level buttons in name order, unlocked up to the saved level, selection, Next and Back.
+	// Level buttons in name order, unlocked up to the saved level, selection, Next and Back.
 	[Fact]
-	public void Job12_LevelSelection_SelectsUnlockedLevels()
+	public void LevelSelection_SelectsUnlockedLevels()
 	{
 		SaveBeforeStart(new SaveData { Level = 2, PlayerName = "ACE" });
 		StartGame();
@@ -282,9 +282,9 @@ public class MenuTests : GameTest
 		Assert.Equal("MainMenu", Scene());
 	}
 
-	// Job 13: browsing players with their bars and names; locked ones show their info and disable Play.
+	// Browsing players with their bars and names; locked ones show their info and disable Play.
 	[Fact]
-	public void Job13_PlayerSelection_BrowsesAndStartsWithPlayer()
+	public void PlayerSelection_BrowsesAndStartsWithPlayer()
 	{
 		StartGame();
 		GameManager.Instance.CurrentPlayer = 3;
@@ -315,9 +315,9 @@ public class MenuTests : GameTest
 		Assert.Equal(Scenes.GamePlay, GameManager.Instance.NextSceneToLoad);
 	}
 
-	// Job 14: a completed rewarded video unlocks the shown player, saves it and enables Play.
+	// A completed rewarded video unlocks the shown player, saves it and enables Play.
 	[Fact]
-	public void Job14_RewardedVideo_UnlocksPlayer()
+	public void RewardedVideo_UnlocksPlayer()
 	{
 		StartGame();
 		Load("PlayerSelection");
@@ -341,9 +341,9 @@ public class MenuTests : GameTest
 		Assert.True(Interactable("PlayLevel"));
 	}
 
-	// Job 15: the loading screen fills its bar, shows the native ad and crossfades to gameplay music.
+	// The loading screen fills its bar, shows the native ad and crossfades to gameplay music.
 	[Fact]
-	public void Job15_LoadingScreen_LoadsGameWithNativeAdAndMusic()
+	public void LoadingScreen_LoadsGameWithNativeAdAndMusic()
 	{
 		StartGame();
 		GDKSettings.SetCrossPromoEnabled(true);
@@ -359,9 +359,9 @@ public class MenuTests : GameTest
 		Assert.Contains("BGAudioSource playing GamePlayMusic volume 0.8", Run("show"));
 	}
 
-	// Job 36: progress saved in one session is there after a restart.
+	// Progress saved in one session is there after a restart.
 	[Fact]
-	public void Job36_SaveData_SurvivesRestart()
+	public void SaveData_SurvivesRestart()
 	{
 		StartGame();
 		Run("set NameField maverick");

@@ -46,9 +46,9 @@ public class MonetizationTests : GameTest
 
 	#region Jobs
 
-	// Job 9: remove ads and restore: unpaid answers, then a paid remove-ads and a coin pack.
+	// Remove ads and restore: unpaid answers, then a paid remove-ads and a coin pack.
 	[Fact]
-	public void Job9_RemoveAdsAndRestore_BillingOutcomes()
+	public void RemoveAdsAndRestore_BillingOutcomes()
 	{
 		StartGame();
 		Run("click RemoveAds");
@@ -71,10 +71,10 @@ public class MonetizationTests : GameTest
 		Assert.Equal(1000, Saved().Coins);
 	}
 
-	// Job 11: from the second menu visit on an interstitial, the cross-promotion icon and a banner;
+	// From the second menu visit on an interstitial, the cross-promotion icon and a banner;
 	// no interstitial or banner once ads are removed.
 	[Fact]
-	public void Job11_MenuAds_FromSecondVisitUntilRemoved()
+	public void MenuAds_FromSecondVisitUntilRemoved()
 	{
 		string first = StartGame();
 		Assert.DoesNotContain("interstitial shown", first);
@@ -94,9 +94,9 @@ public class MonetizationTests : GameTest
 		Assert.DoesNotContain("banner shown", third);
 	}
 
-	// Job 28: music, crossfade, pause/resume/stop, one-shot effects and the saved mixer volumes.
+	// Music, crossfade, pause/resume/stop, one-shot effects and the saved mixer volumes.
 	[Fact]
-	public void Job28_Sound_MusicEffectsAndVolumes()
+	public void Sound_MusicEffectsAndVolumes()
 	{
 		SaveBeforeStart(new SaveData { MusicVolume = 0.4f, SFXVolume = 0.6f, PlayerName = "ACE" });
 		StartGame();
@@ -126,9 +126,9 @@ public class MonetizationTests : GameTest
 		Assert.Contains("SFXAudioSource playing LevelComplete", Run("show"));
 	}
 
-	// Job 29: the store: too few coins, confirm with Cancel and Purchase, a currency item, freeze.
+	// The store: too few coins, confirm with Cancel and Purchase, a currency item, freeze.
 	[Fact]
-	public void Job29_Store_BuysCoinItemsAndPassesCurrencyItems()
+	public void Store_BuysCoinItemsAndPassesCurrencyItems()
 	{
 		StartGame();
 		Run("click Store");
@@ -159,9 +159,9 @@ public class MonetizationTests : GameTest
 		Assert.Equal(1f, Time.timeScale);
 	}
 
-	// Job 30: primary first, secondary on failure, alternation where the sequence says so.
+	// Primary first, secondary on failure, alternation where the sequence says so.
 	[Fact]
-	public void Job30_AdSequencing_PrimaryFallbackAndAlternation()
+	public void AdSequencing_PrimaryFallbackAndAlternation()
 	{
 		StartGame();
 		int rewards = 0;
@@ -210,9 +210,9 @@ public class MonetizationTests : GameTest
 		}
 	}
 
-	// Job 31: scene loads, level results and shown cross-promotion ads reach analytics.
+	// Scene loads, level results and shown cross-promotion ads reach analytics.
 	[Fact]
-	public void Job31_Analytics_EventsReachAnalytics()
+	public void Analytics_EventsReachAnalytics()
 	{
 		Assert.Contains("Analytics SceneLoad: scene=MainMenu", StartGame());
 		Assert.Contains("Analytics SceneLoad: scene=GamePlay, level=2", Run("call EasyMonetizer.SceneLoadedEvent GamePlay 2"));
@@ -222,9 +222,9 @@ public class MonetizationTests : GameTest
 		Assert.Contains("Analytics InterstitialAdShown: name=BRIRELIO, platform=Android", Run("call EasyMonetizer.ShowRavenInterstitialAd"));
 	}
 
-	// Job 32: the ad settings' editor buttons: signature check, Reset, Get IDs, toggles, store IDs.
+	// The ad settings' editor buttons: signature check, Reset, Get IDs, toggles, store IDs.
 	[Fact]
-	public void Job32_EMSettingsEditor_ButtonsFillAndClearIds()
+	public void EMSettingsEditor_ButtonsFillAndClearIds()
 	{
 		EMSettings settings = Settings();
 		object[] args = { settings.UserSignature, null };

@@ -44,9 +44,9 @@ public class MultiplayerTests : GameTest
 		return Object.FindObjectsOfType<T>().Single(c => c.PhotonView.isMine == mine);
 	}
 
-	// Job 33: Next connects, creates a room, waits for a second player, then starts the battle.
+	// Next connects, creates a room, waits for a second player, then starts the battle.
 	[Fact]
-	public void Job33_Matchmaking_WaitsForAnotherPlayerThenStartsTheBattle()
+	public void Matchmaking_WaitsForAnotherPlayerThenStartsTheBattle()
 	{
 		SelectMultiplayer();
 		Assert.Equal("PlayerSelection", SceneManager.GetActiveScene().name);
@@ -106,9 +106,9 @@ public class MultiplayerTests : GameTest
 		Assert.Equal("Failed", GameObject.Find("StatusIcon").GetComponent<Image>().sprite.name);
 	}
 
-	// Job 34: both avatars listed; killed by the other player, the player sees the killer and the result panel.
+	// Both avatars listed; killed by the other player, the player sees the killer and the result panel.
 	[Fact]
-	public void Job34_Battle_SpawnsListsAndShowsWhoKilledThePlayer()
+	public void Battle_SpawnsListsAndShowsWhoKilledThePlayer()
 	{
 		Battle();
 		PlayerManager me = Mine<PlayerManager>(), bob = Mine<PlayerManager>(false);
@@ -151,9 +151,9 @@ public class MultiplayerTests : GameTest
 		Assert.Equal("YOUR  WERE  DISCONNECTED  FROM SERVER", Label("Killer"));
 	}
 
-	// Job 35: activate, fire at the rate using ammo, hit the other player, deactivate, sync the weapon id.
+	// Activate, fire at the rate using ammo, hit the other player, deactivate, sync the weapon id.
 	[Fact]
-	public void Job35_Weapons_FireHitDeactivateAndSync()
+	public void Weapons_FireHitDeactivateAndSync()
 	{
 		Battle();
 		PlayerWeapon gun = Mine<PlayerWeapon>(), other = Mine<PlayerWeapon>(false);
