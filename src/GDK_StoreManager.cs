@@ -23,9 +23,9 @@ public class GDK_StoreManager: MonoBehaviour
     /// Pending purchase state shared between the confirmation prompt and its callback, so only one
     /// purchase can be waiting at a time.
     /// </summary>
-    int tempID;
-    string tempIdentifer;
-    CurrencyTypes tempCurrency;
+    int pendingID;
+    string pendingIdentifier;
+    CurrencyTypes pendingCurrency;
 
     [System.Serializable]
     public class VirtualItem
@@ -163,7 +163,7 @@ public class GDK_StoreManager: MonoBehaviour
         // could change in between.
         if (CurrencyCheck(VirtualItems[id].Price, VirtualItems[id].Currency))
         {
-            tempID = id;
+            pendingID = id;
             ShowItemPurchasePrompt(VirtualItems[id].Name, VirtualItems[id].Price.ToString(), VirtualItems[id].Identifier, VirtualItems[id].Currency);
         }
         else
@@ -174,20 +174,20 @@ public class GDK_StoreManager: MonoBehaviour
 
     void PurchaseVirtualItem()
     {
-        if(tempIdentifer != null)
+        if(pendingIdentifier != null)
         {
-            switch (tempCurrency)
+            switch (pendingCurrency)
             {
                 case CurrencyTypes.Coin:
                     // Only coins are deducted; any other currency type charges nothing.
-                    SaveData.Instance.Coins -= VirtualItems[tempID].Price;
+                    SaveData.Instance.Coins -= VirtualItems[pendingID].Price;
                     break;
                 default:
                     break;
             }
             // The identifier is matched against hard-coded strings, so an identifier that is not
             // listed only plays the sound, saves and shows the dialog.
-            switch (tempIdentifer)
+            switch (pendingIdentifier)
             {
                 case "onehundred_bullets":
                     Debug.Log("One Hundred Bullets");
@@ -195,7 +195,7 @@ public class GDK_StoreManager: MonoBehaviour
             }
             if (GameManager.Instance.IsSFXControllerAvailable()) { GDK_SFXController.Instance.PlaySingleSFX(SoundType.VirtualItemPurchased); }
             GDK_SaveLoad.SaveProgress();
-            NPBinding.UI.ShowAlertDialogWithSingleButton("Item Purchased", VirtualItems[tempID].Name + " Added to Your Inventory !", "Ok", null);
+            NPBinding.UI.ShowAlertDialogWithSingleButton("Item Purchased", VirtualItems[pendingID].Name + " Added to Your Inventory !", "Ok", null);
         }
     }
 
@@ -206,8 +206,8 @@ public class GDK_StoreManager: MonoBehaviour
 
     void ShowItemPurchasePrompt(string itemName, string itemPrice, string identifier, CurrencyTypes currency)
     {
-        tempIdentifer = identifier;
-        tempCurrency = currency;
+        pendingIdentifier = identifier;
+        pendingCurrency = currency;
 
         string title = "Confirm your purchase";
         string body = "Do you want to buy " + itemName + " for " + itemPrice + " " + currency.ToString() + "?";
@@ -226,8 +226,8 @@ public class GDK_StoreManager: MonoBehaviour
         {
             // Cancel clears the identifier so that PurchaseVirtualItem does nothing if it is
             // reached without a new prompt.
-            tempID = 0;
-            tempIdentifer = null;
+            pendingID = 0;
+            pendingIdentifier = null;
             return;
         }
     }
